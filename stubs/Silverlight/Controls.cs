@@ -66,12 +66,7 @@ namespace System.Windows.Controls
         public object Content
         {
             get { return content; }
-            set
-            {
-                object old = content;
-                content = value;
-                Replace(old, value);
-            }
+            set { SetChild(ref content, value); }
         }
 
         internal override IEnumerable<UIElement> LogicalChildren
@@ -150,12 +145,7 @@ namespace System.Windows.Controls
         public object Header
         {
             get { return header; }
-            set
-            {
-                object old = header;
-                header = value;
-                Replace(old, value);
-            }
+            set { SetChild(ref header, value); }
         }
 
         internal override IEnumerable<UIElement> LogicalChildren
@@ -369,12 +359,7 @@ namespace System.Windows.Controls
         public object Header
         {
             get { return header; }
-            set
-            {
-                object old = header;
-                header = value;
-                Replace(old, value);
-            }
+            set { SetChild(ref header, value); }
         }
 
         /// <summary>

@@ -144,6 +144,13 @@ namespace System.Windows
             new BindingExpression(this, binding, property.PropertyType, v => property.SetValue(this, v), () => property.GetValue(this), propertyName);
         }
 
+        internal void SetChild(ref object field, object value)
+        {
+            object old = field;
+            field = value;
+            Replace(old, value);
+        }
+
         /// <summary>
         /// Detaches the old child and attaches the new one, which is loaded at once when this element
         /// already is.

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
 using HomeGrownMVVM.Model;
 using HomeGrownMVVM.View;
 using HomeGrownMVVM.ViewModel;
 using SimpleControls;
+using VvmScaffolding;
 using Xunit;
 
 namespace HomeGrownMVVM.Tests
@@ -180,6 +184,34 @@ namespace HomeGrownMVVM.Tests
             var plugIn = new PlugIn();
 
             Assert.Same(Assert.Single(plugIn.App.ApplicationLifetimeObjects), WebContext.Current);
+        }
+
+        [Fact]
+        public void BindersRunTheirCommandWithTheEventWrapped()
+        {
+            var received = new List<ParameterWrapper>();
+            var command = new CommandBase(p => received.Add((ParameterWrapper)p));
+            var page = new StackPanel();
+            var grid = new DataGrid();
+            var tree = new TreeView { ItemsSource = new[] { "node" } };
+            LoadedCommandBinder.SetCommandParameter(page, "loaded");
+            LoadedCommandBinder.SetCommand(page, command);
+            KeyDownCommandBinder.SetCommandParameter(page, "key");
+            KeyDownCommandBinder.SetCommand(page, command);
+            SelectionChangedCommandBinder.SetCommandParameter(grid, "row");
+            SelectionChangedCommandBinder.SetCommand(grid, command);
+            SelectedItemChangedCommandBinder.SetCommandParameter(tree, "node");
+            SelectedItemChangedCommandBinder.SetCommand(tree, command);
+
+            new Application().RootVisual = page;
+            page.RaiseKeyDown(new KeyEventArgs());
+            grid.SelectedItem = "row";
+            ((TreeViewItem)VisualTreeHelper.GetChildren(tree).Single()).IsSelected = true;
+
+            Assert.Equal(new object[] { "loaded", "key", "row", "node" }, received.Select(w => w.Parameter));
+            Assert.Equal(new object[] { page, page, grid, tree }, received.Select(w => w.Sender));
+            Assert.IsType<KeyEventArgs>(received[1].EventArgs);
+            Assert.IsType<SelectionChangedEventArgs>(received[2].EventArgs);
         }
     }
 }
