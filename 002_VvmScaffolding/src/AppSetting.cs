@@ -22,7 +22,7 @@ namespace VvmScaffolding
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.XmlResolver = new XmlXapResolver();
 			// The settings object is built but not passed, so the reader uses default settings.
-			XmlReader objXmlReader = XmlReader.Create(ConfigFile);
+			using XmlReader objXmlReader = XmlReader.Create(ConfigFile);
 			objXmlReader.MoveToContent();
 
 			while (objXmlReader.Read())
@@ -80,7 +80,7 @@ namespace VvmScaffolding
 
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.XmlResolver = new XmlXapResolver();
-			XmlReader objXmlReader = XmlReader.Create(ConfigFile);
+			using XmlReader objXmlReader = XmlReader.Create(ConfigFile);
 			objXmlReader.MoveToContent();
 
 			while (objXmlReader.Read())

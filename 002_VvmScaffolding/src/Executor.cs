@@ -1,8 +1,10 @@
 namespace VvmScaffolding
 {
 	using System;
+	using System.Collections.Generic;
 	using System.Windows;
 	using System.Reflection;
+	using System.Runtime.CompilerServices;
 
 	/// <summary>
 	/// Hooks a named event on a dependency object by reflection and turns each raise into a command
@@ -30,6 +32,12 @@ namespace VvmScaffolding
 		private GetCommandParameterDelegate parameterGetter = null;
 
 		private readonly string eventName = null;
+
+		/// <summary>
+		/// The events already hooked on each object, with their command getter: the handler reads
+		/// the command when the event fires, so one handler serves every later change of it.
+		/// </summary>
+		private static readonly ConditionalWeakTable<DependencyObject, List<Tuple<string, GetCommandDelegate>>> hookedEvents = new ConditionalWeakTable<DependencyObject, List<Tuple<string, GetCommandDelegate>>>();
 		#endregion
 
 		#region constructors
@@ -44,7 +52,8 @@ namespace VvmScaffolding
 		#region the Initial Event Handler which add another dynamic event handler
 		public void CommandChanged(DependencyObject depObj, DependencyPropertyChangedEventArgs depArgs)
 		{
-			if (depObj != null)
+			var hook = Tuple.Create(eventName, commandGetter);
+			if (depObj != null && !hookedEvents.GetOrCreateValue(depObj).Contains(hook))
 			{
 				#region find out if the class defines the event named by eventName
 				var type = depObj.GetType();
@@ -61,6 +70,7 @@ namespace VvmScaffolding
 						if (anotherH != null)
 						{
 							eventInfo.AddEventHandler(depObj, anotherH);
+							hookedEvents.GetOrCreateValue(depObj).Add(hook);
 						}
 					}
 				}
@@ -88,11 +98,11 @@ namespace VvmScaffolding
 			{
 				// The command and parameter are read at raise time, so later changes to the
 				// attached values take effect.
-				var cmd = commandGetter(depObj);
+				var cmd = commandGetter != null ? commandGetter(depObj) : null;
 				if (cmd != null)
 				{
 					// Event args that are not RoutedEventArgs arrive as null in the wrapper.
-					ParameterWrapper paramObj = new ParameterWrapper(parameterGetter(depObj), sender, e as RoutedEventArgs);
+					ParameterWrapper paramObj = new ParameterWrapper(parameterGetter != null ? parameterGetter(depObj) : null, sender, e as RoutedEventArgs);
 
 					ICommandFromEvent aCmdConfigured = cmd as ICommandFromEvent;
 					if (aCmdConfigured != null)

@@ -69,8 +69,7 @@ namespace VvmScaffolding
 		/// <param name="depArgs">some info</param>
 		public static void CommandChanged(DependencyObject depObj, DependencyPropertyChangedEventArgs depArgs)
 		{
-			// Each call subscribes another handler; repeated Command sets cause repeated
-			// executions.
+			// Only the first Command set subscribes a handler; later sets reuse it.
 			Executor<RoutedEventArgs> aExe = new Executor<RoutedEventArgs>(EName);
 			aExe.CommandGetter = GetCommand;
 			aExe.ParameterGetter = GetCommandParameter;

@@ -170,8 +170,8 @@ namespace VvmScaffolding
 			get
 			{
 				// A blank DisplayName makes the relation invalid, so separator entries never
-				// create a view.
-				return !string.IsNullOrWhiteSpace(ViewName) && !string.IsNullOrWhiteSpace(ViewModelName) &&
+				// create a view. The names are checked without their path prefix.
+				return !string.IsNullOrWhiteSpace(viewName) && !string.IsNullOrWhiteSpace(viewModelName) &&
 					!string.IsNullOrWhiteSpace(AssemblyName) && !string.IsNullOrWhiteSpace(AssemblyVersion) && !string.IsNullOrWhiteSpace(DisplayName);
 			}
 		}

@@ -69,8 +69,8 @@ namespace VvmScaffolding
 		/// <param name="depArgs">some info</param>
 		protected static void CommandChanged(DependencyObject depObj, DependencyPropertyChangedEventArgs depArgs)
 		{
-			// A new Executor is created on every Command change, so setting Command twice attaches
-			// two handlers.
+			// A new Executor is created on every Command change, but only the first one attaches a
+			// handler.
 			Executor<SelectionChangedEventArgs> aExe = new Executor<SelectionChangedEventArgs>(EName);
 			aExe.CommandGetter = GetCommand;
 			aExe.ParameterGetter = GetCommandParameter;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -77,13 +78,24 @@ namespace HomeGrownMVVM.Tests
         [Fact]
         public void ClassicListShowsTheFourRecords()
         {
-            var view = new PlugIn().Open<ClassicView>("Classic CD's");
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // day-first dates
+            ClassicView view;
+            try
+            {
+                view = new PlugIn().Open<ClassicView>("Classic CD's");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
 
             var viewModel = (ClassicViewModel)view.DataContext;
             DataGrid grid = PlugIn.All<DataGrid>(view).Single();
             Assert.Same(viewModel.DataToPresent, grid.ItemsSource);
             Assert.Equal(new[] { "Beethoven", "Schumann", "Schubert", "Berlioz" }, viewModel.DataToPresent.Select(d => d.Composer));
             Assert.StartsWith("Found 4 records at ", PlugIn.All<TextBlock>(view).First().Text);
+            Assert.Equal(new DateTime(1997, 9, 29), ((CompleteClassicData)viewModel.DataToPresent[0].Details).PurchaseDate);
         }
 
         [Fact]
@@ -198,6 +210,8 @@ namespace HomeGrownMVVM.Tests
             LoadedCommandBinder.SetCommand(page, command);
             KeyDownCommandBinder.SetCommandParameter(page, "key");
             KeyDownCommandBinder.SetCommand(page, command);
+            KeyDownCommandBinder.SetCommand(page, new CommandBase(p => { }));
+            KeyDownCommandBinder.SetCommand(page, command);
             SelectionChangedCommandBinder.SetCommandParameter(grid, "row");
             SelectionChangedCommandBinder.SetCommand(grid, command);
             SelectedItemChangedCommandBinder.SetCommandParameter(tree, "node");
@@ -207,9 +221,11 @@ namespace HomeGrownMVVM.Tests
             page.RaiseKeyDown(new KeyEventArgs());
             grid.SelectedItem = "row";
             ((TreeViewItem)VisualTreeHelper.GetChildren(tree).Single()).IsSelected = true;
+            new Executor<KeyEventArgs>("KeyDown", d => command).CommandChanged(grid, null);
+            grid.RaiseKeyDown(new KeyEventArgs());
 
-            Assert.Equal(new object[] { "loaded", "key", "row", "node" }, received.Select(w => w.Parameter));
-            Assert.Equal(new object[] { page, page, grid, tree }, received.Select(w => w.Sender));
+            Assert.Equal(new object[] { "loaded", "key", "row", "node", null }, received.Select(w => w.Parameter));
+            Assert.Equal(new object[] { page, page, grid, tree, grid }, received.Select(w => w.Sender));
             Assert.IsType<KeyEventArgs>(received[1].EventArgs);
             Assert.IsType<SelectionChangedEventArgs>(received[2].EventArgs);
         }

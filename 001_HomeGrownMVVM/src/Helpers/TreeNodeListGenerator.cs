@@ -52,9 +52,8 @@ namespace HomeGrownMVVM.Helpers
         {
             ObservableCollection<MyTreeNode> oc = new ObservableCollection<MyTreeNode>();
 
-            // The starting value 'z' means a list whose first main string begins with 'z' gets no
-            // node for that first run.
-            char curChar = 'z';
+            // No letter yet, so the first run always gets a node.
+            char? curChar = null;
             // The list must already be sorted by the main-level string; otherwise a letter that
             // shows up again later in the list gets a second node.
             foreach (T item in fullList)
@@ -64,10 +63,10 @@ namespace HomeGrownMVVM.Helpers
                 if (temp != curChar)
                 {
                     curChar = temp;
-                    MyTreeNode aNode = new MyTreeNode(FormatSingleChar(curChar), FirstLevelGroupName, FirstLevelImagePath);
+                    MyTreeNode aNode = new MyTreeNode(FormatSingleChar(temp), FirstLevelGroupName, FirstLevelImagePath);
                     // IndexOf looks the item up by equality, so if an equal item appears earlier
                     // in the list, the scan begins at that earlier position.
-                    aNode.NestedNodeList = CreateSecondLevelNodes(curChar, fullList, fullList.IndexOf(item));
+                    aNode.NestedNodeList = CreateSecondLevelNodes(temp, fullList, fullList.IndexOf(item));
                     oc.Add(aNode);
                 }
             }
@@ -114,7 +113,7 @@ namespace HomeGrownMVVM.Helpers
         private ObservableCollection<MyTreeNode> CreateThirdLevelNodes(string secondLevelString, ObservableCollection<T> fullList, int start)
         {
             ObservableCollection<MyTreeNode> oc = new ObservableCollection<MyTreeNode>();
-            string curString = string.Empty;
+            string curString = null; // an empty third string first in the run still gets a node
 
             for (int i = start; i < fullList.Count; i++)
             {

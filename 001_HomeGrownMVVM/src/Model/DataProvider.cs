@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 
 namespace HomeGrownMVVM.Model {
   /// <summary>
@@ -24,7 +25,7 @@ namespace HomeGrownMVVM.Model {
         Soloist = "Perlman",
         SubCategory = "Concerto",
         Orquestra = "London Phil",
-        PurchaseDate = DateTime.Parse("9/29/1997"),
+        PurchaseDate = DateTime.Parse("9/29/1997", CultureInfo.InvariantCulture),
         RecordedYear = 1992,
         Country = "USA"
       });
@@ -39,7 +40,7 @@ namespace HomeGrownMVVM.Model {
         Soloist = "None",
         SubCategory = "Symphony",
         Orquestra = "Berlin Phil",
-        PurchaseDate = DateTime.Parse("3/20/2007"),
+        PurchaseDate = DateTime.Parse("3/20/2007", CultureInfo.InvariantCulture),
         RecordedYear = 2002,
         Country = "France"
       });
@@ -54,7 +55,7 @@ namespace HomeGrownMVVM.Model {
         Soloist = "None",
         SubCategory = "Quartet",
         Orquestra = "Amadeus Quartet",
-        PurchaseDate = DateTime.Parse("9/29/1997"),
+        PurchaseDate = DateTime.Parse("9/29/1997", CultureInfo.InvariantCulture),
         RecordedYear = 1992,
         Country = "Italy"
       });
@@ -69,7 +70,7 @@ namespace HomeGrownMVVM.Model {
         Soloist = "Few people",
         SubCategory = "Double Orquestra",
         Orquestra = "Paris",
-        PurchaseDate = DateTime.Parse("9/29/2001"),
+        PurchaseDate = DateTime.Parse("9/29/2001", CultureInfo.InvariantCulture),
         RecordedYear = 1989,
         Country = "France"
       });
@@ -89,7 +90,7 @@ namespace HomeGrownMVVM.Model {
         Id = 201,
         Maker = "Elektra",
         SubCategory = "Group",
-        PurchaseDate = DateTime.Parse("9/29/1981"),
+        PurchaseDate = DateTime.Parse("9/29/1981", CultureInfo.InvariantCulture),
         RecordedYear = 1980,
         Country = "USA"
       });
@@ -101,7 +102,7 @@ namespace HomeGrownMVVM.Model {
         Id = 202,
         Maker = "Virgin",
         SubCategory = "Group",
-        PurchaseDate = DateTime.Parse("9/29/1982"),
+        PurchaseDate = DateTime.Parse("9/29/1982", CultureInfo.InvariantCulture),
         RecordedYear = 1980,
         Country = "USA"
       });
@@ -113,7 +114,7 @@ namespace HomeGrownMVVM.Model {
         Id = 203,
         Maker = "Elektra",
         SubCategory = "Male",
-        PurchaseDate = DateTime.Parse("9/29/1991"),
+        PurchaseDate = DateTime.Parse("9/29/1991", CultureInfo.InvariantCulture),
         RecordedYear = 1983,
         Country = "Portugal"
       });
@@ -125,7 +126,7 @@ namespace HomeGrownMVVM.Model {
         Id = 201,
         Maker = "Chess",
         SubCategory = "Guitarist",
-        PurchaseDate = DateTime.Parse("9/29/1998"),
+        PurchaseDate = DateTime.Parse("9/29/1998", CultureInfo.InvariantCulture),
         RecordedYear = 1984,
         Country = "Spain"
       });
