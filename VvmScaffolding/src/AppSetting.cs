@@ -19,9 +19,6 @@ namespace VvmScaffolding
 		public static string GetAppSetting(string strKey)
 		{
 			string strValue = string.Empty;
-			XmlReaderSettings settings = new XmlReaderSettings();
-			settings.XmlResolver = new XmlXapResolver();
-			// The settings object is built but not passed, so the reader uses default settings.
 			using XmlReader objXmlReader = XmlReader.Create(ConfigFile);
 			objXmlReader.MoveToContent();
 
@@ -78,8 +75,6 @@ namespace VvmScaffolding
 		{
 			var items = new List<ThreeSringHolder>();
 
-			XmlReaderSettings settings = new XmlReaderSettings();
-			settings.XmlResolver = new XmlXapResolver();
 			using XmlReader objXmlReader = XmlReader.Create(ConfigFile);
 			objXmlReader.MoveToContent();
 

@@ -1,6 +1,6 @@
 // Stand-in for the rest of Silverlight's runtime that the project names: the host page's script
-// (System.Windows.Browser), key events (System.Windows.Input), the package's XML resolver
-// (System.Xml) and RIA Services' WebContextBase; plus a host hook to walk the element tree.
+// (System.Windows.Browser), key events (System.Windows.Input) and RIA
+// Services' WebContextBase; plus a host hook to walk the element tree.
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -54,16 +54,6 @@ namespace System.Windows.Media
         {
             return element.LogicalChildren;
         }
-    }
-}
-
-namespace System.Xml
-{
-    /// <summary>
-    /// Resolves names in the application's package, which here is the current folder.
-    /// </summary>
-    public class XmlXapResolver : XmlUrlResolver
-    {
     }
 }
 
