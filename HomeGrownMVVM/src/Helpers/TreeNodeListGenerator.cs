@@ -29,7 +29,7 @@ namespace HomeGrownMVVM.Helpers
         public TreeNodeListGenerator(GetStringForLevel<T> firstLvl, GetStringForLevel<T> thirdLvl)
         {
             firstLevel = firstLvl;
-            thirdLevel = thirdLvl; ;
+            thirdLevel = thirdLvl;
         }
 
         private string GetStringForMainLevel(T item)

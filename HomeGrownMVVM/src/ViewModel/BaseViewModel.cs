@@ -174,9 +174,9 @@ namespace HomeGrownMVVM.ViewModel
             ContentPresenter cp = host as ContentPresenter;
             // The view only appears when the host is a ContentPresenter; any other host receives
             // nothing, but the view is still returned.
-            if ((cp != null) && (view as UIElement != null))
+            if ((cp != null) && (view != null))
             {
-                cp.Content = view as UIElement;
+                cp.Content = view;
             }
             return view;
         }
